@@ -38,6 +38,7 @@ namespace implementations {
 			// left.
 			view.SetupCamera (vrcamera, !Network.isClient);
 			StartCoroutine (doHeadMovement ());
+			StartCoroutine (startHeadTrackingTrigger ());
 		}
 	 
 		/// <summary>

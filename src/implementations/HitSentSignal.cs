@@ -1,0 +1,5 @@
+using strange.extensions.signal.impl;
+
+namespace implementations {
+	public class HitSentSignal : Signal {}
+}

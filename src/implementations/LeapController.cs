@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace implementations {
+	public class LeapController {
+		public HandController GetHandController() {
+			return Object.FindObjectOfType<HandController>();
+		}
+	}
+}

@@ -1,0 +1,5 @@
+namespace interfaces {
+	public interface ILogger {
+		void LogFormat(string format, params object[] args);
+	}
+}
