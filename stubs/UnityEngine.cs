@@ -109,9 +109,9 @@ namespace UnityEngine {
 	public class MonoBehaviour : Behaviour {
 		public void StartCoroutine(IEnumerator routine) { Engine.Run(routine); }
 	}
-	public class Collider : Component {
+	public abstract class Collider : Component {
 		public bool enabled = true;
-		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+		public abstract Bounds bounds { get; }
 	}
 	public class BoxCollider : Collider {
 		public Vector3 center, size;

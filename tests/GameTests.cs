@@ -8,15 +8,14 @@ using Xunit;
 
 // One class: the stand-in engine is static, so the tests run one at a time.
 public class GameTests {
-	RobotControlledByPlayer robot = Start();
+	RobotControlledByPlayer robot;
 	StringWriter log = new StringWriter();
 
-	static RobotControlledByPlayer Start() {
+	public GameTests() {
 		Engine.Reset();
-		return Program.BuildScene();
+		robot = Program.BuildScene();
+		Console.SetOut(log);
 	}
-
-	public GameTests() { Console.SetOut(log); }
 
 	strange.extensions.context.impl.Context context { get { return UnityEngine.Object.FindObjectOfType<GameRoot>().context; } }
 
