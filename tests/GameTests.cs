@@ -81,7 +81,7 @@ public class GameTests {
 	public void RobotStopsAtGodzillaWinsAfterFourHitsAndWalksOn() {
 		Program.Play(robot);
 		string text = log.ToString();
-		Assert.True(text.IndexOf("stoppped for fight") < text.IndexOf("hit godzilla"));
+		Assert.InRange(text.IndexOf("stoppped for fight"), 0, text.IndexOf("hit godzilla"));
 		Assert.Equal(5, text.Split("doing hit flip logic").Length);
 		Assert.Contains("YOU WIN", text);
 		Assert.DoesNotContain(robot.enemy.gameObject, Engine.scene);
