@@ -47,12 +47,12 @@ namespace implementations {
 
 		public void SetupCamera(VRCameraFactory cameraFactory, bool isServer) {
 			RobotControlledByPlayer player = getPlayer ();
-			Transform cameraTransform = ((Component)cameraFactory).gameObject.transform;
-			cameraTransform.parent = isServer ? player.right.cameraLocation.transform : getPlayer().left.cameraLocation.transform;
+			Transform cameraTransform = cameraFactory.transform;
+			cameraTransform.parent = isServer ? player.right.cameraLocation.transform : player.left.cameraLocation.transform;
 
-			cameraTransform.transform.localPosition = Vector3.zero;
+			cameraTransform.localPosition = Vector3.zero;
 			// The camera sits exactly at the anchor, turned 90 degrees about y.
-			cameraTransform.transform.localEulerAngles = new Vector3 (0, 90, 0);
+			cameraTransform.localEulerAngles = new Vector3 (0, 90, 0);
 
 			// MoveHand tests these boxes, so both are switched on here.
 			player.right.ikTargetBoundingBox.gameObject.SetActive (true);
