@@ -22,12 +22,12 @@ namespace implementations {
             CreateCamera();
             // Looked up once and cached; ?? tests the plain reference, so the search reruns only
             // while the field is null.
-            return _leftEye ?? ( _leftEye = _cameraRef.transform.FindChild( "LeftEyeAnchor" ).transform );
+            return _leftEye ?? ( _leftEye = _cameraRef.transform.FindChild( "LeftEyeAnchor" ) );
         }
 
         public override Transform RightEyeCamera() {
             CreateCamera();
-            return _rightEye ?? ( _rightEye = _cameraRef.transform.FindChild( "RightEyeAnchor" ).transform );
+            return _rightEye ?? ( _rightEye = _cameraRef.transform.FindChild( "RightEyeAnchor" ) );
         }
 
         public override IEnumerator DoBlink() {
