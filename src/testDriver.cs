@@ -34,8 +34,6 @@ public class testDriver : MonoBehaviour {
             Debug.Log("pointables null:" + (frame.Pointables == null));
             
         }
-        
-        Controller lController = controller.GetLeapController();
 	}
 
     

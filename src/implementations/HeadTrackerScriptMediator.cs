@@ -48,8 +48,6 @@ namespace implementations {
 		IEnumerator doHeadMovement() {
 			GameObject testCamera = vrcamera.GetCurrentCamera ();
 			float velocity = 3;
-			Vector3 lastFrameEulerAngles = testCamera.gameObject.transform.localEulerAngles;
-			Vector3 degreesMovedLastFrame = Vector3.zero;
 			while(true) {
 				Vector3 proposedPosition = testCamera.transform.forward * velocity;
 				if(Network.isClient) {
