@@ -71,21 +71,21 @@ namespace implementations {
 
 
 		[RPC]
-		void HeadMovedClient(Vector3 MovementVectorEuler) {
-			view.MoveHand (MovementVectorEuler, false);
+		void HeadMovedClient(Vector3 movementVector) {
+			view.MoveHand (movementVector, false);
 		}
 
 		IEnumerator startHeadTrackingTrigger() {
 			GameObject camera = vrcamera.GetCurrentCamera();
 			Vector3 lastFrameEulerAngles = camera.gameObject.transform.localEulerAngles;
 			Vector3 degreesMovedLastFrame = Vector3.zero;
-			float minimumRotationalForceForhit = view.minimumSqrMagnitudeForHit; 
+			float minimumSqrMagnitudeForHit = view.minimumSqrMagnitudeForHit; 
 			while(true) {
 				// Example: turning 3 degrees on x and 4 on y gives a sqrMagnitude of 25, which
 				// beats the default threshold of 20.
 				degreesMovedLastFrame =  lastFrameEulerAngles - camera.gameObject.transform.localEulerAngles;
 				lastFrameEulerAngles = camera.gameObject.transform.localEulerAngles;
-				if(degreesMovedLastFrame.sqrMagnitude > minimumRotationalForceForhit) {
+				if(degreesMovedLastFrame.sqrMagnitude > minimumSqrMagnitudeForHit) {
 					logger.LogFormat("swinging head: degrees moved {0} sqrmagnitude {1}",degreesMovedLastFrame, degreesMovedLastFrame.sqrMagnitude);
 					hitSent.Dispatch();
 				}
